@@ -16,3 +16,5 @@ public enum Sensitivity { VLOW = -2, LOW, MEDIUM, HIGH, VHIGH};
 public enum MusicMode { Unset = -1, Game, Menu };
 
 public enum PickupType { Gem, Boost, Magnet };
+
+public enum RotationAxis { X, Y, Z };

@@ -12,13 +12,13 @@ public class GameOverPanel : MonoBehaviour
     {
         ScoreLabel.text = GameObject.Find("Game Manager").GetComponent<GameManager>().Score.ToString();
 
-		int totalGames = PlayerPrefs.GetInt("TotalGames");
-		int totalScore = PlayerPrefs.GetInt("TotalScore");
-		// Integer division truncates, e.g. 250 over 3 games shows 83. TotalGames must be nonzero
-		// or this throws DivideByZeroException.
-		AverageScoreLabel.text = (totalScore / totalGames).ToString();
+		float totalGames = PlayerPrefs.GetFloat("TotalGames");
+		float totalDistance = PlayerPrefs.GetFloat("TotalDistance");
+		// The average distance is truncated, e.g. 250 over 3 games shows 83. GameManager.GameOver
+		// has already counted this run, so TotalGames is at least 1.
+		AverageScoreLabel.text = ((int)(totalDistance / totalGames)).ToString();
 
-		BestScoreLabel.text = PlayerPrefs.GetInt("HighScore").ToString();
+		BestScoreLabel.text = ((int)PlayerPrefs.GetFloat("BestDistance")).ToString();
 
 		Invoke("ShowInterstitial", 0.5f);
     }

@@ -20,7 +20,7 @@ public class Pickup : MonoBehaviour
 	// Update is called once per frame
 	void Update()    {
 		// Only coins react to the magnet.
-		if (PickupType == PickupType.COIN)
+		if (PickupType == PickupType.Gem)
 		{
 			if (gameManager == null)
 			{
