@@ -106,6 +106,7 @@ public class PlayerController : MonoBehaviour
         if (transform.position.y < -10f)
         {
             Die();
+            return;
         }
 
         CheckGrounded();
