@@ -29,7 +29,7 @@ namespace UnityEngine
         static int holdAwake, frameCount;
         static bool inFrame;
         static string pendingLoad;
-        static double now, fixedTime;
+        static double fixedTime;
 
         sealed class Invocation
         {
@@ -39,7 +39,7 @@ namespace UnityEngine
             public float Repeat;
         }
 
-        internal static double Now => now;
+        internal static double Now { get; private set; }
 
         /// <summary>Application.LoadLevel(name) runs build, with the scene's objects awoken after it returns.</summary>
         public static void RegisterScene(string name, Action build)
@@ -80,14 +80,14 @@ namespace UnityEngine
             float deltaTime = FrameTime * Time.timeScale;
             Input.BeginFrame();
             StartPending();
-            while (fixedTime + FixedStep <= now + deltaTime + 1e-9)
+            while (fixedTime + FixedStep <= Now + deltaTime + 1e-9)
             {
                 fixedTime += FixedStep;
                 Time.deltaTime = FixedStep;
                 Broadcast("FixedUpdate");
                 Physics.Step(FixedStep);
             }
-            now += deltaTime;
+            Now += deltaTime;
             Time.deltaTime = deltaTime;
             Broadcast("Update");
             RunInvokes();
@@ -215,7 +215,7 @@ namespace UnityEngine
         }
 
         internal static void Invoke(MonoBehaviour owner, string method, float time, float repeat) =>
-            invokes.Add(new Invocation { Owner = owner, Method = method, Time = now + time, Repeat = repeat });
+            invokes.Add(new Invocation { Owner = owner, Method = method, Time = Now + time, Repeat = repeat });
 
         internal static void CancelInvoke(MonoBehaviour owner, string method) =>
             invokes.RemoveAll(i => i.Owner == owner && i.Method == method);
@@ -224,7 +224,7 @@ namespace UnityEngine
         {
             while (true)
             {
-                Invocation due = invokes.Where(i => i.Time <= now + 1e-9).OrderBy(i => i.Time).FirstOrDefault();
+                Invocation due = invokes.Where(i => i.Time <= Now + 1e-9).OrderBy(i => i.Time).FirstOrDefault();
                 if (due == null)
                     return;
                 if (due.Repeat > 0)
