@@ -19,14 +19,14 @@ public class Pickup : MonoBehaviour
 
 	// Update is called once per frame
 	void Update()    {
-		// Only coins react to the magnet.
+		// Only gems react to the magnet.
 		if (PickupType == PickupType.Gem)
 		{
 			if (gameManager == null)
 			{
 				gameManager = GameObject.Find("Game Manager").GetComponent<GameManager>();
 			}
-			// Once pulled, a coin keeps following even if the magnet ends, since magnet is never
+			// Once pulled, a gem keeps following even if the magnet ends, since magnet is never
 			// cleared.
 			if (gameManager.Magnet)
 			{
