@@ -303,7 +303,7 @@ namespace UnityEngine
         /// </summary>
         internal static GameObject Clone(GameObject original, Transform parent, bool worldSpace, Vector3 position, Quaternion rotation)
         {
-            var map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
+            var map = new Dictionary<Object, Object>();
             GameObject copy;
             holdAwake++;
             try
