@@ -138,23 +138,21 @@ namespace UnityEngine
                         body.velocity -= normal * into;
                 }
             }
-            foreach (var (a, b) in overlappingNow.Where(p => !overlapping.Contains(p)).ToList())
-            {
-                Engine.SendToScripts(a.gameObject, "OnTriggerEnter", b);
-                Engine.SendToScripts(b.gameObject, "OnTriggerEnter", a);
-            }
-            foreach (var (a, b) in touchingNow.Where(p => !touching.Contains(p)).ToList())
-            {
-                Engine.SendToScripts(a.gameObject, "OnCollisionEnter", new Collision(b.gameObject));
-                Engine.SendToScripts(b.gameObject, "OnCollisionEnter", new Collision(a.gameObject));
-            }
-            foreach (var (a, b) in touching.Where(p => !touchingNow.Contains(p)).ToList())
-            {
-                Engine.SendToScripts(a.gameObject, "OnCollisionExit", new Collision(b.gameObject));
-                Engine.SendToScripts(b.gameObject, "OnCollisionExit", new Collision(a.gameObject));
-            }
+            Tell(overlappingNow.Where(p => !overlapping.Contains(p)), "OnTriggerEnter", other => other);
+            Tell(touchingNow.Where(p => !touching.Contains(p)), "OnCollisionEnter", other => new Collision(other.gameObject));
+            Tell(touching.Where(p => !touchingNow.Contains(p)), "OnCollisionExit", other => new Collision(other.gameObject));
             touching = touchingNow;
             overlapping = overlappingNow;
+        }
+
+        /// <summary>The message to the scripts of both objects of each pair, each told of the other.</summary>
+        static void Tell(IEnumerable<(Collider, Collider)> pairs, string message, Func<Collider, object> about)
+        {
+            foreach (var (a, b) in pairs.ToList())
+            {
+                Engine.SendToScripts(a.gameObject, message, about(b));
+                Engine.SendToScripts(b.gameObject, message, about(a));
+            }
         }
 
         /// <summary>How deep a overlaps b (negative: the gap between them), and the way out of b.</summary>
