@@ -57,7 +57,6 @@ public class Chunk : MonoBehaviour {
 
     GameObject SpawnNextChunk(bool left)
     {
-        left = true;
         if (spawned)
             return null;
 

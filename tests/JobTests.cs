@@ -90,6 +90,9 @@ public class JobTests : GameTest
         float[] sides = UnityEngine.Object.FindObjectsOfType<RandXDirection>().Select(s => s.transform.localScale.x).ToArray();
         Assert.Contains(1f, sides);
         Assert.Contains(-1f, sides);
+        bool[] facings = UnityEngine.Object.FindObjectsOfType<Chunk>().Select(c => c.FacesLeft).ToArray();
+        Assert.Contains(true, facings);
+        Assert.Contains(false, facings);
     }
 
     [Fact]
