@@ -198,7 +198,7 @@ public class PlayerController : MonoBehaviour
                 }
 
                 // Filter out really small delta changes
-                if (!(touch.deltaPosition.x <= -1) && !(touch.deltaPosition.x >= 1))
+                if (!(touch.deltaPosition.x <= -1) && !(touch.deltaPosition.x >= 1) && !(touch.deltaPosition.y <= -1) && !(touch.deltaPosition.y >= 1))
                 {
                     continue;
                 }

@@ -38,7 +38,7 @@ public class TestSwipe : MonoBehaviour
                 }
 
                 // Filter out really small delta changes
-                if (!(touch.deltaPosition.x <= -1) && !(touch.deltaPosition.x >= 1))
+                if (!(touch.deltaPosition.x <= -1) && !(touch.deltaPosition.x >= 1) && !(touch.deltaPosition.y <= -1) && !(touch.deltaPosition.y >= 1))
                 {
                     continue;
                 }

@@ -343,7 +343,7 @@ public class JobTests : GameTest
     public void DebugScreens_ShowTheSwipeDirectionAndTheTiltQuadrant()
     {
         Application.LoadLevel("Test Swipe");
-        foreach (var (dx, dy, seen) in new[] { (20f, 0f, "swipe right"), (-20f, 0f, "swipe left"), (2f, -20f, "swipe down"), (2f, 20f, "swipe up") })
+        foreach (var (dx, dy, seen) in new[] { (20f, 0f, "swipe right"), (-20f, 0f, "swipe left"), (0f, -20f, "swipe down"), (0f, 20f, "swipe up") })
         {
             Input.Swipe(new Vector2(dx, dy));
             Run(0.05f);
