@@ -38,6 +38,6 @@ public class CameraFollow : MonoBehaviour {
         // The lerp factors scale with the step. At a 0.02 s fixed step, rotation closes 10% of the
         // gap and position closes 9%.
         transform.rotation = Quaternion.Lerp(transform.rotation, rotation, Time.deltaTime * 5f);
-        transform.position = Vector3.Lerp(transform.position, position + Offset, Time.deltaTime * 4.5f);
+        transform.position = Vector3.Lerp(transform.position, position, Time.deltaTime * 4.5f);
 	}
 }
