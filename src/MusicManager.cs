@@ -107,7 +107,7 @@ public class MusicManager : MonoBehaviour
 
     public void FadeUp()
     {
-		StopCoroutine(DoFadeUp());
+		StopAllCoroutines();
         StartCoroutine(DoFadeUp());
     }
 
@@ -129,7 +129,7 @@ public class MusicManager : MonoBehaviour
 
     public void FadeDown()
     {
-		StopCoroutine(DoFadeDown());
+		StopAllCoroutines();
         StartCoroutine(DoFadeDown());
     }
 

@@ -243,7 +243,7 @@ namespace UnityEngine
             return coroutine;
         }
 
-        internal static void StopCoroutine(System.Collections.IEnumerator routine) => coroutines.RemoveAll(c => c.routine == routine);
+        internal static void StopAllCoroutines(MonoBehaviour owner) => coroutines.RemoveAll(c => c.owner == owner);
 
         /// <summary>Each yield waits for the next frame.</summary>
         static void RunCoroutines()

@@ -146,7 +146,7 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(new Coroutine(this, routine));
 
-        public void StopCoroutine(IEnumerator routine) => Engine.StopCoroutine(routine);
+        public void StopAllCoroutines() => Engine.StopAllCoroutines(this);
 
         public static void print(object message) => Debug.Log(message);
     }
