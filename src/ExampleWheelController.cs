@@ -35,7 +35,7 @@ public class ExampleWheelController : MonoBehaviour
         // within ±0.25.
         float amt = -m_Rigidbody.angularVelocity.x / 100f;
 
-        if ((bool)motionVectorRenderer)
+        if (motionVectorRenderer)
         {
             motionVectorRenderer.material.SetFloat(
                 Uniforms._MotionAmount,
