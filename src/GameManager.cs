@@ -156,7 +156,7 @@ public class GameManager : MonoBehaviour {
             {
                 nextChunkPos = new Vector3(nextChunkPos.x + 0.634f, nextChunkPos.y, nextChunkPos.z);
             }
-            GameObject goal = Instantiate(goalPrefab, nextChunkPos, Quaternion.identity, next.transform);
+            Instantiate(goalPrefab, nextChunkPos, Quaternion.identity, next.transform);
             spawnedGoal = true;
         }
     }

@@ -17,7 +17,7 @@ public class PickupSpawner : MonoBehaviour
 		// Empty array slots are allowed and spawn nothing.
 		if (newShape != null)
 		{
-			GameObject shape = Instantiate(newShape, transform.position, Quaternion.identity, transform.parent);
+			Instantiate(newShape, transform.position, Quaternion.identity, transform.parent);
 		}
 	}
 }

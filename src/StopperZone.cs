@@ -22,9 +22,7 @@ public class StopperZone : MonoBehaviour
 
             // Vertical velocity is kept so the ball still falls, while horizontal motion and spin
             // are cleared.
-            Vector3 vector = new Vector3(0, rb.velocity.y, 0);
-
-            rb.velocity = vector;
+            rb.velocity = new Vector3(0, rb.velocity.y, 0);
             rb.angularVelocity = Vector3.zero;
         }
     }
